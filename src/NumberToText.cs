@@ -13,8 +13,10 @@ namespace TicketPOS
         private static readonly string[] centenas = { "", "CIENTO", "DOSCIENTOS", "TRESCIENTOS", "CUATROCIENTOS", "QUINIENTOS", "SEISCIENTOS", "SETECIENTOS", "OCHOCIENTOS", "NOVECIENTOS" };
 
         /// <summary>
-        /// Splits the number into billion, million and thousand groups, each below 1000 except the
-        /// billion group. Example: 1,250,100 gives "UN MILLON DOSCIENTOS CINCUENTA MIL CIEN".
+        /// Splits the number into billion, million and thousand groups. Only the thousand group
+        /// stays below 1000; the million and billion groups are spelled as whole numbers, so
+        /// 1,000,000,000 gives "MIL MILLONES". Example: 1,250,100 gives "UN MILLON DOSCIENTOS
+        /// CINCUENTA MIL CIEN".
         /// </summary>
         public static string Convert(long numero)
         {
@@ -27,13 +29,13 @@ namespace TicketPOS
             if (numero >= 1000000000000)
             {
                 long b = numero / 1000000000000;
-                res += ConvertirGrupo((int)b) + (b == 1 ? " BILLON " : " BILLONES ");
+                res += Convert(b) + (b == 1 ? " BILLON " : " BILLONES ");
                 numero %= 1000000000000;
             }
             if (numero >= 1000000)
             {
                 long m = numero / 1000000;
-                res += ConvertirGrupo((int)m) + (m == 1 ? " MILLON " : " MILLONES ");
+                res += Convert(m) + (m == 1 ? " MILLON " : " MILLONES ");
                 numero %= 1000000;
             }
             if (numero >= 1000)
