@@ -158,13 +158,10 @@ namespace TicketPOS
             {
                 try
                 {
-                    Image constLogo;
-                    // The image is decoded while the stream is open and used after the stream is
-                    // closed.
-                    using (var stream = new FileStream(data.RutaLogo, FileMode.Open, FileAccess.Read, FileShare.Read))
-                    {
-                        constLogo = Image.FromStream(stream);
-                    }
+                    // The stream stays open for as long as the image is used: GDI+ may decode
+                    // the image from it only when it is drawn.
+                    using var stream = new FileStream(data.RutaLogo, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    Image constLogo = Image.FromStream(stream);
 
                     // The dot width is 384 for 58 mm paper and 512 for every other width. The
                     // height keeps the aspect ratio: a 600x300 logo on 80 mm paper becomes
