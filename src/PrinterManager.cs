@@ -161,7 +161,7 @@ namespace TicketPOS
                     // The stream stays open for as long as the image is used: GDI+ may decode
                     // the image from it only when it is drawn.
                     using var stream = new FileStream(data.RutaLogo, FileMode.Open, FileAccess.Read, FileShare.Read);
-                    Image constLogo = Image.FromStream(stream);
+                    using Image constLogo = Image.FromStream(stream);
 
                     // The dot width is 384 for 58 mm paper and 512 for every other width. The
                     // height keeps the aspect ratio: a 600x300 logo on 80 mm paper becomes
@@ -171,7 +171,7 @@ namespace TicketPOS
                     int nuevaAncho = anchoPx;
                     int nuevaAlto = (int)(anchoPx * relacion);
 
-                    var logoCentrado = new Bitmap(constLogo, new Size(nuevaAncho, nuevaAlto));
+                    using var logoCentrado = new Bitmap(constLogo, new Size(nuevaAncho, nuevaAlto));
                     byte[] logoBytes = ESCPOSCommands.ConvertImageToESCPOS(logoCentrado, anchoPx);
 
                     if (logoBytes.Length > 0)
@@ -180,9 +180,6 @@ namespace TicketPOS
                         bytes.AddRange(logoBytes);
                         bytes.AddRange(ESCPOSCommands.LINE_FEED);
                     }
-
-                    logoCentrado.Dispose();
-                    constLogo.Dispose();
                 }
                 catch (Exception) { }
             }
