@@ -161,17 +161,17 @@ namespace TicketPOS
                     // The stream stays open for as long as the image is used: GDI+ may decode
                     // the image from it only when it is drawn.
                     using var stream = new FileStream(data.RutaLogo, FileMode.Open, FileAccess.Read, FileShare.Read);
-                    using Image constLogo = Image.FromStream(stream);
+                    using Image logo = Image.FromStream(stream);
 
                     // The dot width is 384 for 58 mm paper and 512 for every other width. The
                     // height keeps the aspect ratio: a 600x300 logo on 80 mm paper becomes
                     // 512x256.
                     int anchoPx = data.AnchoTicket == 58 ? 384 : 512;
-                    float relacion = (float)constLogo.Height / constLogo.Width;
+                    float relacion = (float)logo.Height / logo.Width;
                     int nuevaAncho = anchoPx;
                     int nuevaAlto = (int)(anchoPx * relacion);
 
-                    using var logoCentrado = new Bitmap(constLogo, new Size(nuevaAncho, nuevaAlto));
+                    using var logoCentrado = new Bitmap(logo, new Size(nuevaAncho, nuevaAlto));
                     byte[] logoBytes = ESCPOSCommands.ConvertImageToESCPOS(logoCentrado, anchoPx);
 
                     if (logoBytes.Length > 0)
