@@ -168,10 +168,9 @@ namespace TicketPOS
                     // 512x256.
                     int anchoPx = data.AnchoTicket == 58 ? 384 : 512;
                     float relacion = (float)logo.Height / logo.Width;
-                    int nuevaAncho = anchoPx;
                     int nuevaAlto = (int)(anchoPx * relacion);
 
-                    using var logoCentrado = new Bitmap(logo, new Size(nuevaAncho, nuevaAlto));
+                    using var logoCentrado = new Bitmap(logo, new Size(anchoPx, nuevaAlto));
                     byte[] logoBytes = ESCPOSCommands.ConvertImageToESCPOS(logoCentrado, anchoPx);
 
                     if (logoBytes.Length > 0)
