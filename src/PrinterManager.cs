@@ -148,7 +148,7 @@ namespace TicketPOS
             // ESC t 0x11 selects a character code table so the accented letters and the degree
             // sign from EncodingText print as intended. It must come after INIT, which resets the
             // table.
-            bytes.Add(0x1B);
+            bytes.AddRange(ESCPOSCommands.ESC);
             bytes.Add(0x74);
             bytes.Add(0x11);
 
