@@ -95,8 +95,8 @@ public static class ConfigManager
             EnsureFoldersExist();
             // Only the extension is kept, so every logo lands at one name per extension and a new
             // copy overwrites the previous one.
-            string fileName = Path.GetExtension(originalPath);
-            string newFileName = "logo" + fileName;
+            string extension = Path.GetExtension(originalPath);
+            string newFileName = "logo" + extension;
             string destinationPath = Path.Combine(LogoFolder, newFileName);
 
             using (FileStream source = new FileStream(originalPath, FileMode.Open, FileAccess.Read))
