@@ -44,7 +44,7 @@ public class ImpresionTests : EnDirectorioTemporal
     [Fact]
     public void UnaImpresoraQueNoExisteNoImprimeNada()
     {
-        Assert.False(PrinterManager.SendToPrinter("Impresora-Inexistente", new byte[] { 0x1B, 0x40 }));
+        Assert.False(PrinterManager.SendToPrinter("Impresora-Inexistente", ESCPOSCommands.INIT));
         Assert.False(File.Exists(Path.Combine("impresiones", "Impresora-Inexistente")));
     }
 }
